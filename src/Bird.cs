@@ -58,6 +58,7 @@ public class Bird : MonoBehaviour
 		rigidbody.drag = MaxDrag;
 		
 		sprite = transform.GetComponent<tk2dSprite>();
+		FixLagPlease();
 		dressSprite = transform.Find("DressScrap").GetComponent<tk2dSprite>();
 		dressScrapInitialPosition = dressSprite.transform.localPosition;
 		
