@@ -17,15 +17,16 @@ namespace UnityEngine
 		{
 			Time.deltaTime = deltaTime;
 			Enable ();
-			foreach (MonoBehaviour behaviour in Find<MonoBehaviour> ())
+			// One list for Start and Update: what these add waits for the next frame's OnEnable.
+			MonoBehaviour[] behaviours = Find<MonoBehaviour> ();
+			foreach (MonoBehaviour behaviour in behaviours)
 				if (!behaviour.started) {
 					behaviour.started = true;
 					Send (behaviour, "Start");
 				}
 			var steps = coroutines.ToArray ();
-			foreach (MonoBehaviour behaviour in Find<MonoBehaviour> ())
-				if (behaviour.started)
-					Send (behaviour, "Update");
+			foreach (MonoBehaviour behaviour in behaviours)
+				Send (behaviour, "Update");
 			foreach (var step in steps)
 				if (step.owner.gameObject.destroyed || !step.routine.MoveNext ())
 					coroutines.Remove (step);
