@@ -39,6 +39,7 @@ public class Bird : MonoBehaviour
 
 	Vector3 dressScrapInitialPosition;
 	Quaternion initialRotation;
+	IEnumerator dressScrapTween;
 
 	public void FixLagPlease()
 	{
@@ -241,6 +242,10 @@ public class Bird : MonoBehaviour
 			// Starts the timer after which Update drops the dress scrap.
 			princessEatenCounter = PrincessEatenTime;
 			
+			// A scrap still falling stops and goes back under the bird.
+			if(dressScrapTween != null) StopCoroutine(dressScrapTween);
+			dressSprite.transform.parent = transform;
+			dressSprite.transform.localPosition = dressScrapInitialPosition;
 			dressSprite.color = Color.white;
 
 			
@@ -285,7 +290,8 @@ public class Bird : MonoBehaviour
 
 		Vector3 finalPosition = new Vector3(dressScrap.localPosition.x -7,dressScrap.localPosition.y-7,dressScrap.localPosition.z);
 
-		StartCoroutine(TweenDressScrap(dressScrap,dressScrap.localPosition,finalPosition,DressScrapFallTime));
+		dressScrapTween = TweenDressScrap(dressScrap,dressScrap.localPosition,finalPosition,DressScrapFallTime);
+		StartCoroutine(dressScrapTween);
 	}
 
 	IEnumerator TweenRotate(Transform trans, Quaternion fromRotation, Quaternion toRotation, float time) 

@@ -186,5 +186,10 @@ namespace UnityEngine
 			if (routine.MoveNext ())
 				Engine.coroutines.Add ((this, routine));
 		}
+
+		public void StopCoroutine (IEnumerator routine)
+		{
+			Engine.coroutines.RemoveAll (step => step.routine == routine);
+		}
 	}
 }
