@@ -149,6 +149,9 @@ public class GameTests
 		for (int i = 1; i < grounds.Length; i++)
 			Assert.InRange (grounds [i] - grounds [i - 1], 19.9f, 20.1f);
 
+		// Hills and mountains come by chance, so wait until one stands.
+		for (int frame = 0; frame < 3000 && Object.FindObjectsOfType<Hill> ().Length == 0; frame++)
+			Run ("wait 1");
 		var before = Object.FindObjectsOfType<ScrollingObject> ().ToDictionary (obj => obj, obj => obj.transform.position.x);
 		Run ("wait 1");
 		Assert.Contains (before.Keys, obj => obj is Hill);
