@@ -100,12 +100,12 @@ public class Bird : MonoBehaviour
 				// stops before flipping past vertical.
 				if(transform.eulerAngles.z > 280 || transform.eulerAngles.z < 1)
 				{
-					float diveRegen = rigidbody.velocity.y;
+					float diveSpeed = rigidbody.velocity.y;
 					// Only downward speed deepens the tilt; for velocity.y of -3 the rate is 10 *
 					// (-1 - 3) = -40 degrees per second.
-					if(diveRegen > 0) diveRegen = 0;
+					if(diveSpeed > 0) diveSpeed = 0;
 
-					transform.Rotate(new Vector3(0,0,10 * Time.deltaTime * (-1 + diveRegen)));
+					transform.Rotate(new Vector3(0,0,10 * Time.deltaTime * (-1 + diveSpeed)));
 				}
 			}
 
